@@ -231,7 +231,11 @@ namespace SprintTool.Code
             non_Raced.Clear();
 
             Decode d = new Decode();
-            List<Racer_Load> rl = d.OuputFile(rcr_file.OpenRead()).ToList();
+            List<Racer_Load> rl;
+            using (FileStream stream = rcr_file.OpenRead())
+            {
+                rl = d.OuputFile(stream).ToList();
+            }
 
             // Calculate 3 Groups
 
