@@ -107,5 +107,17 @@ namespace SprintTool.Tests
             Assert.Equal(new[] { "Anna", "Ben" }, list.Select(r => r.Name.Trim()));
         }
 
+        [Fact]
+        public void ShuffleCanLeaveAnItemInPlace()
+        {
+            int[] pair = { 1, 2 };
+            HashSet<string> orders = new HashSet<string>();
+            for (int i = 0; i < 200; i++)
+            {
+                orders.Add(string.Join(",", Shuffle.ShuffleInternal(pair)));
+            }
+
+            Assert.Equal(2, orders.Count);
+        }
     }
 }

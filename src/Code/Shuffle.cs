@@ -20,7 +20,7 @@ namespace SprintTool.Code
             T[] sequenceArray = sequence.ToArray();
             for (int currentIndex = sequenceArray.Length - 1; currentIndex > take; currentIndex--)
             {
-                var swapIndex = Generator.Next(0, currentIndex);
+                var swapIndex = Generator.Next(0, currentIndex + 1);
                 if (swapIndex != currentIndex)
                 {
                     var oldValue = sequenceArray[currentIndex];
