@@ -63,6 +63,12 @@ namespace SprintTool
 				MessageBox.Show(this, "The start bib must be a whole number.");
 				return;
 			}
+			// Each group must be chosen once, or its racers are left out of the start list.
+			if (modal.groups.Except(new[] { modal.group1, modal.group2, modal.group3 }).Any())
+			{
+				MessageBox.Show(this, "Choose each group once in the group order.");
+				return;
+			}
 
 			ScoreCalculation calculation = new ScoreCalculation(new FileInfo(modal.fileName));
 			calculation.setValues(modal.group1, modal.group2, modal.group3);
