@@ -95,7 +95,7 @@ namespace SprintTool
 			List<Racer_Load> racers;
 			using (FileStream stream = File.OpenRead(modal.fileName))
 			{
-				racers = decode.OuputFile(stream).ToList();
+				racers = decode.ReadRecords(stream).ToList();
 			}
 			StartList startList = new Run3StartList();
 			using (FileStream stream = File.Create(modal.startlist_filename))

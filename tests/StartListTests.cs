@@ -33,7 +33,7 @@ namespace SprintTool.Tests
         {
             MemoryStream stream = new MemoryStream();
             calculation.generate(stream);
-            return new Decode().OuputFile(new MemoryStream(stream.ToArray())).ToList();
+            return new Decode().ReadRecords(new MemoryStream(stream.ToArray())).ToList();
         }
 
         static decimal[] Seeds(IEnumerable<Racer_Load> racers)
@@ -102,7 +102,7 @@ namespace SprintTool.Tests
             stream.Write(new byte[10], 0, 10);
             stream.Position = 0;
 
-            List<Racer_Load> list = new Decode().OuputFile(stream).ToList();
+            List<Racer_Load> list = new Decode().ReadRecords(stream).ToList();
 
             Assert.Equal(new[] { "Anna", "Ben" }, list.Select(r => r.Name.Trim()));
         }

@@ -13,7 +13,7 @@ namespace SprintTool.Code
         /// Reads whole records only; trailing bytes shorter than a record are ignored. Records
         /// whose name contains "DELETED RECORD" are dropped.
         /// </summary>
-        public IEnumerable<Racer_Load> OuputFile( Stream stream)
+        public IEnumerable<Racer_Load> ReadRecords( Stream stream)
         {
             List<Racer_Load> rl = new List<Racer_Load>();
 
@@ -48,25 +48,22 @@ namespace SprintTool.Code
         {
             int RecSize = Marshal.SizeOf(typeof(Racer_Load));
 
-            int count = 0;
             foreach (Racer_Load item in load)
             {
-                byte[] gw_dat = new byte[RecSize];
+                byte[] data = new byte[RecSize];
 
                 IntPtr ptrNewRecord = Marshal.AllocHGlobal(RecSize);
                 try
                 {
                     Marshal.StructureToPtr(item, ptrNewRecord, false);
-                    Marshal.Copy(ptrNewRecord, gw_dat, 0, RecSize);
+                    Marshal.Copy(ptrNewRecord, data, 0, RecSize);
                 }
                 finally
                 {
                     Marshal.FreeHGlobal(ptrNewRecord);
                 }
 
-                stream.Write(gw_dat, 0, RecSize);
-
-                count++;
+                stream.Write(data, 0, RecSize);
             }
         }
     }

@@ -234,7 +234,7 @@ namespace SprintTool.Code
             List<Racer_Load> rl;
             using (FileStream stream = rcr_file.OpenRead())
             {
-                rl = d.OuputFile(stream).ToList();
+                rl = d.ReadRecords(stream).ToList();
             }
 
             // Calculate 3 Groups
