@@ -11,27 +11,25 @@ namespace SprintTool.Code
             List<Racer_Load> rlReturn = new List<Racer_Load>();
             // The largest Pos1 is found by string comparison; the three-character padding keeps
             // that in numeric order up to 999. With a maximum of 9, half is 4.5.
-            double half = Math.Round(int.Parse(rl.Max(r => r.Pos1)) / (double)2, 1);
+            double half = Math.Round(int.Parse(rl.Max(r => r.Pos1)) / 2.0, 1);
             for (int i = 0; i < rl.Count(); i++)
             {
                 Racer_Load item = rl[i];
-                double oldBib = int.Parse(item.Pos1);
+                double oldPos = int.Parse(item.Pos1);
 
-                int newBib = 0;
+                int newPos = 0;
                 // Swaps the two halves of the start order: with 9 racers position 1 becomes 6 (5.5
                 // rounded away from zero) and position 5 becomes 1.
-                if (oldBib <= half)
+                if (oldPos <= half)
                 {
-                    newBib = (int)Math.Round(oldBib + half, MidpointRounding.AwayFromZero);
+                    newPos = (int)Math.Round(oldPos + half, MidpointRounding.AwayFromZero);
                 }
                 else
                 {
-                    newBib = (int)Math.Round(oldBib - half, MidpointRounding.AwayFromZero);
+                    newPos = (int)Math.Round(oldPos - half, MidpointRounding.AwayFromZero);
                 }
 
-                string newS = string.Format("{0,3}", newBib);
-
-                 item.Pos1 = newS;
+                item.Pos1 = string.Format("{0,3}", newPos);
                 rlReturn.Add(item);
             }
 
